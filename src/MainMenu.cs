@@ -255,6 +255,8 @@ public class MainMenu : MonoBehaviour {
 			CounterStrike();
 			if(counter == 0)
 			{
+				once = false;
+			
 				if(once == false)
 				{
 					transform.LookAt(Target[7]);
@@ -264,6 +266,8 @@ public class MainMenu : MonoBehaviour {
 			
 			if(counter == 1)
 			{
+				once = false;
+			
 				if(once == false)
 				{
 					transform.LookAt(Target[0]);
@@ -369,8 +373,8 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Plays the sound directly instead of flipping Playonce, so the parity rule in Update may not
-	/// hold after stepping back.
+	/// Plays the sound directly and flips Playonce, so Update does not play it a second time for
+	/// the previous car.
 	/// </summary>
 	void MinusCounterStrike()
 	{
@@ -378,5 +382,6 @@ public class MainMenu : MonoBehaviour {
 		
 		print(counter);
 		camera.GetComponent<AudioSource>().Play();
+		Playonce = !Playonce;
 	}
 }

@@ -79,8 +79,9 @@ public class PositionScriptMyCar : MonoBehaviour {
 		}
 		
 		
-		// Rank is worked out as 7 minus the sorted index. Example: index 6 (the highest count)
-		// gives 1st place.
+		// Positions has just rebuilt the array in car order, so it is sorted again here. Rank is
+		// worked out as 7 minus the sorted index. Example: index 6 (the highest count) gives 1st place.
+		System.Array.Sort(PositionsArray);
 		if(System.Array.IndexOf(PositionsArray, PositionScriptAICAR2.pos2) == 0)
 			{
 				PositionScriptAICAR2.PositionAicar2 = 7;

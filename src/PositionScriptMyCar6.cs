@@ -49,10 +49,10 @@ public class PositionScriptMyCar6 : MonoBehaviour
         this.SortArray();
         this.Positions();
         print(PositionScriptMyCar6.PositionExit7);
-        // After more than 894 hits, which is two spans of 447, only first place loads NextLevel,
-        // and no level flag is set.
+        // After more than 894 hits, which is two spans of 447, only first place unlocks Level8.
         if (PositionScriptMyCar6.posmycar > 894 && PositionScriptMyCar6.Position < 2)
         {
+            PlayerPrefs.SetInt("Level8", 1);
             Application.LoadLevel("NextLevel");
         }
         // Game over needs PositionExit7 above 12 and any place but first. Nothing in this class

@@ -16,7 +16,7 @@ public class JobTests {
 	static readonly int[] WinPlace = { 3, 3, 3, 2, 2, 1, 1, 1 };
 	static readonly int[] Bound = { 8, 14, 20, 25, 30, 6, 12, 18 };
 	static readonly string[][] Flags = { new[] { "Level2" }, new[] { "Level3" }, new[] { "Level4" }, new[] { "Level5", "Day", "UnlockAll" },
-		new[] { "Level6" }, new[] { "Level7" }, new string[0], new[] { "Level8" } };
+		new[] { "Level6" }, new[] { "Level7" }, new[] { "Level8" }, new[] { "Level8" } };
 
 	readonly Host host = new Host();
 	readonly StringWriter output = new StringWriter();
@@ -84,7 +84,9 @@ public class JobTests {
 		{
 			Assert.Contains("Next Back | Car " + car, Run("click Next", "frames 1"));
 		}
-		Assert.Contains("drew Selectyourcar Next | Car 1", Run("click Next", "frames 1"));
+		// After the wrap Next still turns the rig: toward car 1 (x 0, behind it) and then car 2.
+		Assert.Matches("drew Selectyourcar Next \\| Car 1 .* facing \\(-", Run("click Next", "frames 1"));
+		Assert.EndsWith("Car 2 | rig at (4.63, 5, -14.26) facing (0.34, -0.3, 0.89)", Run("click Next", "frames 1"));
 	}
 
 	[Fact]
@@ -152,6 +154,11 @@ public class JobTests {
 			GUI.matrix = new Matrix4x4();
 			Assert.Contains("Position:3/7 Lap:1/" + Laps[n - 1] + " |", Run("race " + n, "pass 1 30", "pass 2 30", "pass 0 20", "frames 1"));
 			Assert.Equal(new[] { 0.5f, 0.5f }, new[] { GUI.matrix.m00, GUI.matrix.m11 });
+			if(n == 1)
+			{
+				// Level 1 also ranks AI car 2, tied with car 1 for the lead: the lower place, 2.
+				Assert.Equal(2, PositionScriptAICAR2.PositionAicar2);
+			}
 		}
 		Run("screen 1280 800");
 	}
@@ -200,6 +207,13 @@ public class JobTests {
 			}
 			Assert.StartsWith("scene GameOver loaded", Run("finish 1"));
 		}
+		// Level 5 wins in place 2, so finishing there past the bound does not lose as well.
+		Run("race 5", "pass 1 2237", "pass 0 2235");
+		for(int i = 0; i <= Bound[4]; i++)
+		{
+			Run("finish 1");
+		}
+		Assert.StartsWith("scene NextLevel loaded", Run("pass 0 1"));
 	}
 
 	[Fact]
