@@ -183,7 +183,7 @@ public class MainMenu : MonoBehaviour {
 		
 		}
 		
-		// Counter 0 is the first car but uses the last Target slot, because CounterStrike wraps 7
+		// Counter 0 is the first car but uses the last Target slot, because NextCar wraps 7
 		// back to 0.
 		if(counter == 0)
 		{
@@ -252,7 +252,7 @@ public class MainMenu : MonoBehaviour {
 			
 			// The counter is advanced before the LookAt choice, so the camera turns toward the
 			// newly selected target.
-			CounterStrike();
+			NextCar();
 			if(counter == 0)
 			{
 				once = false;
@@ -343,13 +343,13 @@ public class MainMenu : MonoBehaviour {
 			
 		}
 		
-		// Back is hidden at counter 0, which keeps MinusCounterStrike from taking the counter
+		// Back is hidden at counter 0, which keeps PreviousCar from taking the counter
 		// below zero.
 		if(counter > 0)
 			{
 		if(GUI.Button(BackR,"",BackS))
 		{
-			MinusCounterStrike();
+			PreviousCar();
 		}
 		}
 			
@@ -361,7 +361,7 @@ public class MainMenu : MonoBehaviour {
 	/// <summary>
 	/// Steps to the next car and wraps after 7, giving eight selections (0..7).
 	/// </summary>
-	void CounterStrike()
+	void NextCar()
 	{
 		counter += 1;
 		
@@ -376,7 +376,7 @@ public class MainMenu : MonoBehaviour {
 	/// Plays the sound directly and flips Playonce, so Update does not play it a second time for
 	/// the previous car.
 	/// </summary>
-	void MinusCounterStrike()
+	void PreviousCar()
 	{
 		counter -= 1;
 		
