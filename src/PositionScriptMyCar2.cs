@@ -133,9 +133,9 @@ public class PositionScriptMyCar2 : MonoBehaviour
     {
         // The GUI is laid out for 1280 by 800 and scaled per axis, so a 2560 by 1600 screen gives
         // a scale of 2 on each axis.
-        float nativeWidth = (float)Screen.width / this.native_width;
-        float nativeHeight = (float)Screen.height / this.native_height;
-        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(nativeWidth, nativeHeight, 1f));
+        float rx = Screen.width / this.native_width;
+        float ry = Screen.height / this.native_height;
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1f));
         GUI.Box(this.PositionR, "Position:" + PositionScriptMyCar2.Position + "/7", this.PositionS);
         GUI.Box(this.LapR, "Lap:" + this.Lap + "/3", this.LapS);
     }

@@ -138,9 +138,9 @@ public class PositionScriptMyCar3 : MonoBehaviour
     private void OnGUI()
     {
         // The GUI is scaled from a 1280 by 800 layout, so a 640 by 400 screen uses a scale of 0.5.
-        float nativeWidth = (float)Screen.width / this.native_width;
-        float nativeHeight = (float)Screen.height / this.native_height;
-        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(nativeWidth, nativeHeight, 1f));
+        float rx = Screen.width / this.native_width;
+        float ry = Screen.height / this.native_height;
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1f));
         GUI.Box(this.PositionR, "Position:" + PositionScriptMyCar3.Position + "/7", this.PositionS);
         GUI.Box(this.LapR, "Lap:" + this.Lap + "/4", this.LapS);
     }

@@ -140,9 +140,9 @@ public class PositionScriptMyCar4 : MonoBehaviour
     {
         // GUI coordinates assume a 1280 by 800 design, so a 1920 by 1200 screen scales by 1.5 on
         // both axes.
-        float nativeWidth = (float)Screen.width / this.native_width;
-        float nativeHeight = (float)Screen.height / this.native_height;
-        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(nativeWidth, nativeHeight, 1f));
+        float rx = Screen.width / this.native_width;
+        float ry = Screen.height / this.native_height;
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1f));
         GUI.Box(this.PositionR, "Position:" + PositionScriptMyCar4.Position + "/7", this.PositionS);
         GUI.Box(this.LapR, "Lap:" + this.Lap + "/5", this.LapS);
     }

@@ -104,9 +104,9 @@ public class PositionScriptMyCar5 : MonoBehaviour
     {
         // The overlay is designed at 1280 by 800 and stretched per axis. A 1280 by 720 screen
         // gives 1.0 by 0.9.
-        float nativeWidth = (float)Screen.width / this.native_width;
-        float nativeHeight = (float)Screen.height / this.native_height;
-        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(nativeWidth, nativeHeight, 1f));
+        float rx = Screen.width / this.native_width;
+        float ry = Screen.height / this.native_height;
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1f));
         GUI.Box(this.PositionR, "Position:" + PositionScriptMyCar5.Position + "/7", this.PositionS);
         // Lap is never changed after Start here, so it always reads 1/1.
         GUI.Box(this.LapR, "Lap:" + this.Lap + "/1", this.LapS);

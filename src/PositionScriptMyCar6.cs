@@ -108,9 +108,9 @@ public class PositionScriptMyCar6 : MonoBehaviour
     private void OnGUI()
     {
         // The GUI scales from a 1280 by 800 base, so a 2560 by 1440 screen gives 2.0 by 1.8.
-        float nativeWidth = (float)Screen.width / this.native_width;
-        float nativeHeight = (float)Screen.height / this.native_height;
-        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(nativeWidth, nativeHeight, 1f));
+        float rx = Screen.width / this.native_width;
+        float ry = Screen.height / this.native_height;
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1f));
         GUI.Box(this.PositionR, "Position:" + PositionScriptMyCar6.Position + "/7", this.PositionS);
         GUI.Box(this.LapR, "Lap:" + this.Lap + "/2", this.LapS);
     }

@@ -115,9 +115,9 @@ public class PositionScriptMyCar7 : MonoBehaviour
     {
         // The GUI is sized for 1280 by 800, so an 800 by 600 screen gives a scale of 0.625 by
         // 0.75.
-        float nativeWidth = (float)Screen.width / this.native_width;
-        float nativeHeight = (float)Screen.height / this.native_height;
-        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(nativeWidth, nativeHeight, 1f));
+        float rx = Screen.width / this.native_width;
+        float ry = Screen.height / this.native_height;
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1f));
         GUI.Box(this.PositionR, "Position:" + PositionScriptMyCar7.Position + "/7", this.PositionS);
         GUI.Box(this.LapR, "Lap:" + this.Lap + "/3", this.LapS);
     }
