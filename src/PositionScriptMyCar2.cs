@@ -84,7 +84,7 @@ public class PositionScriptMyCar2 : MonoBehaviour
         {
             // Every trigger with the player tag adds one hit, and all lap and finish thresholds
             // are counted in these hits.
-            PositionScriptMyCar2.posmycar = PositionScriptMyCar2.posmycar + 1;
+            PositionScriptMyCar2.posmycar += 1;
         }
         if (col.gameObject.name == "SlowMo")
         {
@@ -98,7 +98,7 @@ public class PositionScriptMyCar2 : MonoBehaviour
         if (col.gameObject.tag == "Coins")
         {
             print("shouldincrease");
-            DontDestroy.CollectedCoins = DontDestroy.CollectedCoins + 1;
+            DontDestroy.CollectedCoins += 1;
         }
     }
 

@@ -90,7 +90,7 @@ public class PositionScriptMyCar3 : MonoBehaviour
         {
             // Each trigger with the player tag is one hit, and the lap and finish numbers are
             // counted in hits.
-            PositionScriptMyCar3.posmycar = PositionScriptMyCar3.posmycar + 1;
+            PositionScriptMyCar3.posmycar += 1;
         }
         if (col.gameObject.name == "SlowMo")
         {
@@ -103,7 +103,7 @@ public class PositionScriptMyCar3 : MonoBehaviour
         if (col.gameObject.tag == "Coins")
         {
             print("shouldincrease");
-            DontDestroy.CollectedCoins = DontDestroy.CollectedCoins + 1;
+            DontDestroy.CollectedCoins += 1;
         }
     }
 

@@ -96,7 +96,7 @@ public class PositionScriptMyCar4 : MonoBehaviour
         if (col.gameObject.tag == "Player")
         {
             // Only triggers with the player tag advance the hit count used for laps and finishing.
-            PositionScriptMyCar4.posmycar = PositionScriptMyCar4.posmycar + 1;
+            PositionScriptMyCar4.posmycar += 1;
         }
         if (col.gameObject.name == "SlowMo")
         {

@@ -68,7 +68,7 @@ public class PositionScriptMyCar5 : MonoBehaviour
         if (col.gameObject.tag == "Player")
         {
             // Every player-tagged trigger adds one hit, and 448 hits end the race.
-            PositionScriptMyCar5.posmycar = PositionScriptMyCar5.posmycar + 1;
+            PositionScriptMyCar5.posmycar += 1;
         }
         if (col.gameObject.name == "SlowMo")
         {

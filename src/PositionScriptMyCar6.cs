@@ -73,7 +73,7 @@ public class PositionScriptMyCar6 : MonoBehaviour
         if (col.gameObject.tag == "Player")
         {
             // A player-tagged trigger counts one hit toward the laps and the finish.
-            PositionScriptMyCar6.posmycar = PositionScriptMyCar6.posmycar + 1;
+            PositionScriptMyCar6.posmycar += 1;
         }
         if (col.gameObject.name == "SlowMo")
         {

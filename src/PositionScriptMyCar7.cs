@@ -79,7 +79,7 @@ public class PositionScriptMyCar7 : MonoBehaviour
         if (col.gameObject.tag == "Player")
         {
             // Player-tagged triggers are the only thing that advances the hit count.
-            PositionScriptMyCar7.posmycar = PositionScriptMyCar7.posmycar + 1;
+            PositionScriptMyCar7.posmycar += 1;
         }
         if (col.gameObject.name == "SlowMo")
         {
