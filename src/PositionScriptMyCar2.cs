@@ -61,7 +61,7 @@ public class PositionScriptMyCar2 : MonoBehaviour
             Application.LoadLevel("NextLevel");
         }
         // Game over needs more than 20 in PositionExit3 as well as a place of 4 or worse past
-        // 1341, and nothing in this class raises PositionExit3 above the 0 set in Start.
+        // 1341; the AI cars' scripts raise PositionExit3 at each finish.
         if (PositionScriptMyCar2.PositionExit3 > 20 && PositionScriptMyCar2.Position > 3 && PositionScriptMyCar2.posmycar > 1341)
         {
             Application.LoadLevel("GameOver");

@@ -63,7 +63,7 @@ public class PositionScriptMyCar3 : MonoBehaviour
             Application.LoadLevel("NextLevel");
         }
         // Game over needs PositionExit4 above 25, place 3 or worse and more than 1788 hits.
-        // Nothing in this class raises PositionExit4 above 0.
+        // The AI cars' scripts raise PositionExit4 at each finish.
         if (PositionScriptMyCar3.PositionExit4 > 25 && PositionScriptMyCar3.Position > 2 && PositionScriptMyCar3.posmycar > 1788)
         {
             Application.LoadLevel("GameOver");

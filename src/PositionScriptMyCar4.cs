@@ -59,8 +59,8 @@ public class PositionScriptMyCar4 : MonoBehaviour
             PlayerPrefs.SetInt("Level6", 1);
             Application.LoadLevel("NextLevel");
         }
-        // Game over needs PositionExit5 above 30 and any place below the two that win. Nothing in
-        // this class raises PositionExit5 above 0.
+        // Game over needs PositionExit5 above 30 and any place below the two that win. The AI cars'
+        // scripts raise PositionExit5 at each finish.
         if (PositionScriptMyCar4.PositionExit5 > 30 && PositionScriptMyCar4.Position > 2 && PositionScriptMyCar4.posmycar > 2235)
         {
             Application.LoadLevel("GameOver");

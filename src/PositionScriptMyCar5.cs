@@ -55,8 +55,8 @@ public class PositionScriptMyCar5 : MonoBehaviour
             PlayerPrefs.SetInt("Level7", 1);
             Application.LoadLevel("NextLevel");
         }
-        // Game over needs PositionExit6 above 6 and any place but first. PositionExit6 stays at 0
-        // here because nothing in this class raises it.
+        // Game over needs PositionExit6 above 6 and any place but first. The AI cars' scripts
+        // raise PositionExit6 at each finish.
         if (PositionScriptMyCar5.PositionExit6 > 6 && PositionScriptMyCar5.Position > 1 && PositionScriptMyCar5.posmycar > 447)
         {
             Application.LoadLevel("GameOver");

@@ -55,8 +55,8 @@ public class PositionScriptMyCar6 : MonoBehaviour
             PlayerPrefs.SetInt("Level8", 1);
             Application.LoadLevel("NextLevel");
         }
-        // Game over needs PositionExit7 above 12 and any place but first. Nothing in this class
-        // raises PositionExit7 above 0.
+        // Game over needs PositionExit7 above 12 and any place but first. The AI cars' scripts
+        // raise PositionExit7 at each finish.
         if (PositionScriptMyCar6.PositionExit7 > 12 && PositionScriptMyCar6.Position > 1 && PositionScriptMyCar6.posmycar > 894)
         {
             Application.LoadLevel("GameOver");

@@ -56,8 +56,8 @@ public class PositionScriptMyCar7 : MonoBehaviour
             PlayerPrefs.SetInt("Level8", 1);
             Application.LoadLevel("NextLevel");
         }
-        // Game over needs PositionExit8 above 18 and any place but first. PositionExit8 stays at
-        // the 0 set in Start because nothing here raises it.
+        // Game over needs PositionExit8 above 18 and any place but first. The AI cars' scripts
+        // raise PositionExit8 at each finish.
         if (PositionScriptMyCar7.PositionExit8 > 18 && PositionScriptMyCar7.Position > 1 && PositionScriptMyCar7.posmycar > 1341)
         {
             Application.LoadLevel("GameOver");
