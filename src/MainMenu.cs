@@ -255,89 +255,49 @@ public class MainMenu : MonoBehaviour {
 			NextCar();
 			if(counter == 0)
 			{
-				once = false;
-			
-				if(once == false)
-				{
-					transform.LookAt(Target[7]);
-				}
+				transform.LookAt(Target[7]);
 				once = true;
 			}
 			
 			if(counter == 1)
 			{
-				once = false;
-			
-				if(once == false)
-				{
-					transform.LookAt(Target[0]);
-				}
+				transform.LookAt(Target[0]);
 				once = true;
 			}
 			
 			if(counter == 2)
 			{
-				once = false;
-			
-				if(once == false)
-				{
-					transform.LookAt(Target[1]);
-				}
+				transform.LookAt(Target[1]);
 				once = true;
 			}
 			
 			if(counter == 3)
 			{
-				once = false;
-			
-				if(once == false)
-				{
-					transform.LookAt(Target[2]);
-				}
+				transform.LookAt(Target[2]);
 				once = true;
 			}
 			
 			if(counter == 4)
 			{
-				once = false;
-			
-				if(once == false)
-				{
-					transform.LookAt(Target[3]);
-				}
+				transform.LookAt(Target[3]);
 				once = true;
 			}
 			
 			if(counter == 5)
 			{
-				once = false;
-			
-				if(once == false)
-				{
-					transform.LookAt(Target[4]);
-				}
+				transform.LookAt(Target[4]);
 				once = true;
 			}
 			
 			if(counter == 6)
 			{
-				once = false;
-			
-				if(once == false)
-				{
-					transform.LookAt(Target[5]);
-				}
+				transform.LookAt(Target[5]);
 				once = true;
 			}
 			
 			if(counter == 7)
 			{
-				once = false;
-			
-				if(once == false)
-				{
-					transform.LookAt(Target[6]);
-				}
+				transform.LookAt(Target[6]);
 				once = true;
 			}
 			
